@@ -21,6 +21,8 @@ namespace RoAppVideo
             public static extern int WaveOutSetVolume(IntPtr hwo, uint dwVolume);
         }
         
+        private bool meterRunning; // set while the meter loop below runs, so Play starts it only once
+
         private async Task PutTaskDelay()
         {
             await Task.Delay(100);
@@ -222,11 +224,13 @@ namespace RoAppVideo
 
         /// <summary>
         /// This method and modificValue call each other after each 100 ms delay. Together they
-        /// refresh the meter about every 100 ms for as long as the window runs. Each call to this
-        /// method starts one such loop.
+        /// refresh the meter about every 100 ms for as long as the window runs. Only the first call
+        /// to this method starts the loop; later calls return while it runs.
         /// </summary>
         public async void myMetter_ValueChanger()
         {
+            if (meterRunning) return;
+            meterRunning = true;
             var myDevice = (MMDevice)myBox.SelectedItem;
             // MasterPeakValue runs from 0 to 1. It is scaled to 0..100 to match the progress bar
             // range.
@@ -239,6 +243,7 @@ namespace RoAppVideo
             var myDevicve = (MMDevice)myBox.SelectedItem;
             myMetter.Value = (myDevicve.AudioMeterInformation.MasterPeakValue *100);
             await PutTaskDelay2();
+            meterRunning = false;
             myMetter_ValueChanger();
         }
     }
