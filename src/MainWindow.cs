@@ -133,6 +133,7 @@ namespace RoAppVideo
         }
         public void listaCanale_SelectionChanged(object sender, SelectionChangedEventArgs e) // aici am initializat controlul selectlist
         {
+            if (listaCanale.SelectedItem == null) return;
             string chanels = listaCanale.SelectedItem.ToString();
             // ListBoxItem.ToString() returns "System.Windows.Controls.ListBoxItem: " followed by
             // the content. Skipping those 37 characters leaves only the channel name, for example
