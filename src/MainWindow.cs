@@ -241,8 +241,8 @@ namespace RoAppVideo
         }
         public async void modificValue()
         {
-            var myDevicve = (MMDevice)myBox.SelectedItem;
-            myMetter.Value = (myDevicve.AudioMeterInformation.MasterPeakValue *100);
+            var myDevice = (MMDevice)myBox.SelectedItem;
+            myMetter.Value = (myDevice.AudioMeterInformation.MasterPeakValue *100);
             await PutTaskDelay2();
             meterRunning = false;
             myMetter_ValueChanger();
